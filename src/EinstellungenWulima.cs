@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
-using JaldaTiaServer;
-using JaldaTiaServer.Resources;
-using JaldaTiaServer.LicenceFile;
+using WuLiServer;
+using WuLiServer.Resources;
+using WuLiServer.LicenceFile;
 namespace GalriNix
 {
     /// <summary>
@@ -348,7 +348,7 @@ namespace GalriNix
             // 
             // wulimaSettingsBindingSource
             // 
-            this.wulimaSettingsBindingSource.DataSource = typeof(JaldaTiaServer.WulimaSettings);
+            this.wulimaSettingsBindingSource.DataSource = typeof(WuLiServer.WulimaSettings);
             // 
             // epPortNr
             // 

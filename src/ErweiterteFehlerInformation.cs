@@ -3,8 +3,8 @@ namespace GalriNix
     using System;
     using System.Text;
     using System.Windows.Forms;
-    using JaldaTiaServer.Resources;
-    using JaldaTiaTools.Extensions;
+    using WuLiServer.Resources;
+    using WuLiTools.Extensions;
     public partial class ErweiterteFehlerInformation : Form
     {
         /// <summary>

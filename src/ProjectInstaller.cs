@@ -6,7 +6,7 @@ using System.Linq;
 using System.ServiceProcess;
 using System.Text;
 using WuLiServer;
-using WuLiTools.Application.ApplicationContext;
+using static WuLiTools.Application.ApplicationContext;
 
 namespace GalriNix
 {

@@ -56,7 +56,7 @@ namespace GalriNix {
 
             var log = GetLogger();
 
-            if (Environment.UserInteractive) {
+            if (UserInteractive) {
                 // Setup mode for User / Admin Setup
                 if (WuLiTools.Application.ApplicationContext.ApplicationLaunchArgs.InstallService) {
                     setupMode = true;
@@ -104,7 +104,7 @@ namespace GalriNix {
                 WuLiTools.LannozoFolders.CreateInstance("Wulima");
                 var service = new WuLiMaService();
 				// Run from a desktop, a window is shown instead of handing the process to the SCM.
-				if (System.Environment.UserInteractive) {
+				if (UserInteractive) {
                     Application.EnableVisualStyles();
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
@@ -145,8 +145,20 @@ namespace GalriNix {
             m_serviceStoppedWaitHandle.Set();
         }
 
+        /// <summary>
+        /// Mono reports Environment.UserInteractive as false always: there the process is
+        /// interactive unless mono-service started it, which sets ServiceBase.RunService before it
+        /// calls Main.
+        /// </summary>
+        static bool UserInteractive {
+            get {
+                if (Type.GetType("Mono.Runtime") == null) return Environment.UserInteractive;
+                return typeof(ServiceBase).GetField("RunService", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) == null;
+            }
+        }
+
         static string UserInteractiveToString() {
-            return Environment.UserInteractive ? "GUI" : "Service";
+            return UserInteractive ? "GUI" : "Service";
         }
 
     }
