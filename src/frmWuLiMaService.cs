@@ -680,7 +680,7 @@ namespace GalriNix
 
                 dgvRulesList.DataSource = rules;
 
-                dgvUserList.AutoResizeColumns();
+                dgvRulesList.AutoResizeColumns();
             }
             catch (Exception ex)
             {
