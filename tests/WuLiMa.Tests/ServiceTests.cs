@@ -1,8 +1,11 @@
 using System;
+using System.Linq;
 using System.Net;
+using System.ServiceProcess;
 using System.Windows.Forms;
 using GalriNix;
 using WuLiServer;
+using WuLiServer.LicenceFile;
 using Xunit;
 
 namespace WuLiMa.Tests {
@@ -93,13 +96,35 @@ namespace WuLiMa.Tests {
         }
 
         [Fact]
-        public void LogoutResetsTheSettings() {
-            LicenceManager.WulimaSettings = new WulimaSettings { SerialNumber = "4711", LicenceKey = "KEY", LicenceSource = WuLiServer.LicenceFile.LicFileSource.Online, PortNr = PORT };
-            LicenceManager.RemoveLicence();
-            WulimaSettings settings = LicenceManager.WulimaSettings;
+        public void LogoutResetsTheSettingsOnlyWhileTheServiceIsStopped() {
+            var settings = new WulimaSettings { SerialNumber = "4711", LicenceKey = "KEY", LicenceSource = LicFileSource.Online, PortNr = PORT };
+            LicenceManager.WulimaSettings = settings;
+            Launch("-DEBUG");
+            var frm = new frmWuLiMaService { LicenceManager = LicenceManager };
+            Show(frm);
+            LicenceManager.StartServer();
+            WithDialog<Form>(frm, () => Call(frm, "LizenzAbmeldung"), AnswerYes);
+            Assert.Equal("4711", LicenceManager.WulimaSettings.SerialNumber);
+
+            LicenceManager.StopServer();
+            WithDialog<Form>(frm, () => Call(frm, "LizenzAbmeldung"), AnswerYes);
+            settings = LicenceManager.WulimaSettings;
             Assert.Equal(string.Empty, settings.SerialNumber);
-            Assert.Equal(WuLiServer.LicenceFile.LicFileSource.WurmKey, settings.LicenceSource);
+            Assert.Equal(LicFileSource.WurmKey, settings.LicenceSource);
             Assert.Equal(new WulimaSettings().PortNr, settings.PortNr);
+            Dispose(frm);
+        }
+
+        [Fact]
+        public void InstallerNamesTheServiceAfterItsInstance() {
+            Launch("-i", "-INSTANCENAME=A");
+            ServiceInstaller installer = new ProjectInstaller().Installers.OfType<ServiceInstaller>().Single();
+            Assert.Equal("WuLiMaService-A", installer.ServiceName);
+            Assert.Equal("Lannozo Licence Manager - Instance: A", installer.DisplayName);
+        }
+
+        private static void AnswerYes(Form messageBox) {
+            if (!(messageBox is frmWuLiMaService)) messageBox.DialogResult = DialogResult.Yes;
         }
     }
 }
