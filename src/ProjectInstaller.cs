@@ -28,8 +28,8 @@ namespace GalriNix
 
         public override void Install(IDictionary stateSaver)
         {
-            // A running copy of this instance is stopped first; Stop does not wait for the service
-            // to reach Stopped.
+            // A running copy of this instance is stopped first, and Install waits until it has
+            // stopped.
             TryToStopService();
 
             try
@@ -38,9 +38,10 @@ namespace GalriNix
             }
             catch (Win32Exception ex)
             {
-                // A Win32Exception from the base install is written to the console and not
-                // rethrown.
+                // A Win32Exception from the base install is written to the console and rethrown, so
+                // the install rolls back.
                 Console.Write(ex);
+                throw;
             }
         }
 
@@ -105,6 +106,7 @@ namespace GalriNix
                     {
                         Console.Write("Try to stop '" + serviceName + "'...");
                         serviceController.Stop();
+                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
                     }
                 }
                 catch

@@ -584,6 +584,7 @@ namespace GalriNix
                 // The button made visible here stays until the next UpdateServiceState call hides
                 // it again.
                 this.btExtendedServiceExceptionsInfos.Visible = true;
+                m_extendedServiceExceptionsInfos?.Dispose();
                 m_extendedServiceExceptionsInfos = new ErweiterteFehlerInformation();
                 m_extendedServiceExceptionsInfos.ExceptionToShow = ex;
 
