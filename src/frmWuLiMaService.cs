@@ -125,25 +125,25 @@ namespace GalriNix
         /// <summary>
         /// OnUserInterface has the event broker call this handler on the UI thread, so the label
         /// can be set directly. If no Infos were sent, the label shows Unknown. If there is no
-        /// ValidToTimstamp value, it shows Unlimited.
+        /// ValidToTimestamp value, it shows Unlimited.
         /// </summary>
         [Appccelerate.EventBroker.EventSubscription("topic://IniFileMainSectionChanged", typeof(Appccelerate.EventBroker.Handlers.OnUserInterface))]
         public void HandleIniFileMainSectionChanged(object sender, WuLiTools.IniFileMainSectionChangedEventArgs e)
         {
             if (e.Infos != null)
             {
-                if (e.Infos.ValidToTimstamp.HasValue)
+                if (e.Infos.ValidToTimestamp.HasValue)
                 {
-                    LicenceExpiresInfoLabel.Text = WuLiServer.Resources.GlobalStrings.LicenceValitUntil + ": " + e.Infos.ValidToTimstamp.Value.ToLongDateString();
+                    LicenceExpiresInfoLabel.Text = WuLiServer.Resources.GlobalStrings.LicenceValidUntil + ": " + e.Infos.ValidToTimestamp.Value.ToLongDateString();
                 }
                 else
                 {
-                    LicenceExpiresInfoLabel.Text = WuLiServer.Resources.GlobalStrings.LicenceValitUntil + ": " + WuLiServer.Resources.GlobalStrings.Unlimited; 
+                    LicenceExpiresInfoLabel.Text = WuLiServer.Resources.GlobalStrings.LicenceValidUntil + ": " + WuLiServer.Resources.GlobalStrings.Unlimited; 
                 }
             }
             else
             {
-                LicenceExpiresInfoLabel.Text = WuLiServer.Resources.GlobalStrings.LicenceValitUntil + ": " + WuLiServer.Resources.GlobalStrings.Unknown;
+                LicenceExpiresInfoLabel.Text = WuLiServer.Resources.GlobalStrings.LicenceValidUntil + ": " + WuLiServer.Resources.GlobalStrings.Unknown;
             }
         }
 
@@ -189,7 +189,7 @@ namespace GalriNix
             this.tabUserlist.Text = WuLiServer.Resources.GlobalStrings.Userlist;
 
             // The expiry label starts as Unknown until the event broker sends licence file data.
-            this.LicenceExpiresInfoLabel.Text = WuLiServer.Resources.GlobalStrings.LicenceValitUntil + ": " + WuLiServer.Resources.GlobalStrings.Unknown;
+            this.LicenceExpiresInfoLabel.Text = WuLiServer.Resources.GlobalStrings.LicenceValidUntil + ": " + WuLiServer.Resources.GlobalStrings.Unknown;
             this.btErweiterteFehlerinformation.Text = WuLiServer.Resources.GlobalStrings.ButtonErrorInformation;
 
             this.btExtendedServiceExceptionsInfos.Text = WuLiServer.Resources.GlobalStrings.ButtonErrorInformation;
@@ -493,7 +493,7 @@ namespace GalriNix
                 }
                 else if (tabControl.SelectedTab == tabLicMan)
                 {
-                    this.UpdatLicenceManagerInfos();
+                    this.UpdateLicenceManagerInfos();
                 }
             }
             catch (Exception ex)
@@ -532,7 +532,7 @@ namespace GalriNix
                         if (ew.ShowDialog(this) == DialogResult.OK)
                         {
                             m_licmanager.WulimaSettings = ew.WulimaSettings;
-                            this.UpdatLicenceManagerInfos();
+                            this.UpdateLicenceManagerInfos();
                         }
                     }
 
@@ -636,7 +636,7 @@ namespace GalriNix
 
         private void tabLicMan_Enter(object sender, EventArgs e)
         {
-            this.UpdatLicenceManagerInfos();
+            this.UpdateLicenceManagerInfos();
         }
 
         private void tabService_Enter(object sender, EventArgs e)
@@ -826,7 +826,7 @@ namespace GalriNix
         /// Rebuilds the Licence Manager tab. The previous error dialog is disposed first so that
         /// the error button only ever refers to the current error.
         /// </summary>
-        private void UpdatLicenceManagerInfos()
+        private void UpdateLicenceManagerInfos()
         {
             this.m_extendedErrorInfo?.Dispose();
             this.m_extendedErrorInfo = null;
@@ -852,15 +852,15 @@ namespace GalriNix
 
                 this.UpdateLicenceExpiryInfos(m_licmanager.GetLicenceFileExpiryInformation());
 
-                LicFileStateContainer containter = m_licmanager.CurrentLicFileState;
+                LicFileStateContainer container = m_licmanager.CurrentLicFileState;
                 // A licence file in a state other than LICENCE_OK that carries an exception is
                 // rethrown so it takes the same path as a failed call. A non-OK state without an
                 // exception shows nothing extra.
-                if (containter.State != LicFileState.LICENCE_OK)
+                if (container.State != LicFileState.LICENCE_OK)
                 {
-                    if (containter.Exception != null)
+                    if (container.Exception != null)
                     {
-                        throw containter.Exception;
+                        throw container.Exception;
                     }
                 }
             }

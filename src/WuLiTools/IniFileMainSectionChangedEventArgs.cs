@@ -8,7 +8,7 @@ namespace WuLiTools {
         /// <summary>
         /// The end of the licence; null for an unlimited licence.
         /// </summary>
-        public DateTime? ValidToTimstamp { get; set; }
+        public DateTime? ValidToTimestamp { get; set; }
     }
 
     /// <summary>

@@ -24,7 +24,7 @@ namespace WuLiServer.LicenceFile {
         /// </summary>
         public static LicFile Load(string path) {
             LicFile licFile = File.Exists(path) ? Parse(File.ReadAllLines(path)) : null;
-            IniFileMainSectionInfos infos = licFile == null ? null : new IniFileMainSectionInfos { ValidToTimstamp = licFile.ValidTo };
+            IniFileMainSectionInfos infos = licFile == null ? null : new IniFileMainSectionInfos { ValidToTimestamp = licFile.ValidTo };
             ApplicationContext.ApplicationEventBroker.Fire("topic://IniFileMainSectionChanged", licFile, new IniFileMainSectionChangedEventArgs(infos));
             return licFile;
         }

@@ -39,7 +39,7 @@ namespace WuLiServer.Resources {
         public static string LicenceDetails { get { return ResourceManager.GetString("LicenceDetails"); } }
         public static string LicenceManager { get { return ResourceManager.GetString("LicenceManager"); } }
         public static string LicenceSource { get { return ResourceManager.GetString("LicenceSource"); } }
-        public static string LicenceValitUntil { get { return ResourceManager.GetString("LicenceValitUntil"); } }
+        public static string LicenceValidUntil { get { return ResourceManager.GetString("LicenceValidUntil"); } }
         public static string LicenseKey { get { return ResourceManager.GetString("LicenseKey"); } }
         public static string LicenseLifetime { get { return ResourceManager.GetString("LicenseLifetime"); } }
         public static string LogInTime { get { return ResourceManager.GetString("LogInTime"); } }
