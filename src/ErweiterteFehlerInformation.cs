@@ -1,7 +1,6 @@
 namespace GalriNix
 {
     using System;
-    using System.Text;
     using System.Windows.Forms;
     using WuLiServer.Resources;
     using WuLiTools.Extensions;
@@ -33,8 +32,7 @@ namespace GalriNix
         private void ErweiterteFehlerInformation_Load(object sender, EventArgs e)
         {
             ApplyCulture();
-            var text = new StringBuilder(string.Join(Environment.NewLine, ExceptionToShow.GetMessageStack()));
-            txtErrorText.Text = text.ToString();
+            txtErrorText.Text = string.Join(Environment.NewLine, ExceptionToShow.GetMessageStack());
             txtErrorText.Select(0, 0);
         }
     }

@@ -39,8 +39,7 @@ namespace GalriNix {
             if (string.IsNullOrEmpty(instanceName)) {
                 controller.Start();
             } else {
-                var args = new System.Collections.Generic.List<string>() { "-INSTANCENAME=" + instanceName };
-                controller.Start(args.ToArray());
+                controller.Start(new[] { "-INSTANCENAME=" + instanceName });
             }
         }
 

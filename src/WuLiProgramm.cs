@@ -106,7 +106,6 @@ namespace GalriNix {
 				// Run from a desktop, a window is shown instead of handing the process to the SCM.
 				if (UserInteractive) {
                     Application.EnableVisualStyles();
-                    Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
                     var frm = new frmWuLiMaService();
 
